@@ -67,18 +67,18 @@ namespace EncoderComponents
 
             // Serializing to memory first means FileMode.Create truncates the existing file only
             // after serialization has succeeded.
-            using (MemoryStream fs = new MemoryStream())
+            using (MemoryStream ms = new MemoryStream())
             {
-                ser.Serialize(fs, this);
+                ser.Serialize(ms, this);
 
                 // The folder under the common application data path is not created here, so
                 // FileStream throws if it is missing.
                 using (FileStream c_FileStream = new FileStream(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
                     m_configDataLocation), FileMode.Create))
                 {
-                    fs.WriteTo(c_FileStream);
+                    ms.WriteTo(c_FileStream);
                 }
-                fs.Position = 0;
+                ms.Position = 0;
             }
         }
 
