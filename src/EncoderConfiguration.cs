@@ -73,10 +73,10 @@ namespace EncoderComponents
 
                 // The folder under the common application data path is not created here, so
                 // FileStream throws if it is missing.
-                using (FileStream c_FileStream = new FileStream(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
+                using (FileStream fs = new FileStream(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
                     m_configDataLocation), FileMode.Create))
                 {
-                    ms.WriteTo(c_FileStream);
+                    ms.WriteTo(fs);
                 }
                 ms.Position = 0;
             }
